@@ -318,9 +318,7 @@ namespace DRATAVIO.Logger
 
 		private static void ReadEnvironmentSettings()
 		{
-			// Environment variable names are not case-sensitive on Windows, so this also reads
-			// LOGCATEGORIES.
-			string settings = Environment.GetEnvironmentVariable("logcategories");
+			string settings = Environment.GetEnvironmentVariable("LOGCATEGORIES");
 
 			if (!string.IsNullOrEmpty(settings))
 			{

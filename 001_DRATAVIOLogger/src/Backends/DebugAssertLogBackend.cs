@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using DRATAVIO.Logger.Extensions;
 
 namespace DRATAVIO.Logger.Backends
 {
@@ -6,7 +7,8 @@ namespace DRATAVIO.Logger.Backends
 	/// Log backend for writing log entries as assertions to debug output.
 	/// </summary>
 	/// <remarks>
-	/// In this build the backend reports itself as closed and does not write any output.
+	/// Debug assertions exist only in builds that define DEBUG; in other builds the backend reports
+	/// itself as closed and does not write any output.
 	/// </remarks>
 	public class DebugAssertLogBackend : AbstractLogBackend
 	{
@@ -47,16 +49,18 @@ namespace DRATAVIO.Logger.Backends
 
 
 		/// <summary>
-		/// Gets a value indicating whether the backend is open: always <c>false</c>.
+		/// Gets a value indicating whether the backend is open: <c>true</c> where the build defines DEBUG.
 		/// </summary>
 		/// <value>
 		/// <c>true</c> if the backend is open; otherwise, <c>false</c>.
 		/// </value>
 		public override bool IsOpen
 		{
-			// Because this is always false, WriteEntry writes nothing whatever AssertLogLevels
-			// holds.
+#if DEBUG
+			get { return true; }
+#else
 			get { return false; }
+#endif
 		}
 
 
@@ -75,10 +79,19 @@ namespace DRATAVIO.Logger.Backends
 		[DebuggerStepThrough]
 		public override void WriteEntry(LogEntry entry)
 		{
-			// With IsOpen fixed to false, this branch never runs.
-			if (IsOpen)
+			if (IsOpen && (AssertLogLevels & entry.LogLevel.AsFlag()) != LogLevelFlag.Void)
 			{
+				Debug.Fail(LogFormatter.Format(entry));
 			}
+		}
+
+
+		/// <summary>
+		/// Every instance has the same hash code, so Log keeps at most one DebugAssertLogBackend.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			return typeof (DebugAssertLogBackend).GetHashCode();
 		}
 	}
 }

@@ -29,9 +29,12 @@ namespace DRATAVIO.Logger.Backends
 			{
 				return;
 			}
-			// A missing variable is read as an empty string. Split then gives one empty element,
-			// so Length is 1 and not 0, and only an entry whose level name is empty would pass.
-			string levels = Environment.GetEnvironmentVariable("TRACELOG_LEVELS") ?? "";
+			// A missing or empty variable leaves the list empty, so only Trace-level entries pass.
+			string levels = Environment.GetEnvironmentVariable("TRACELOG_LEVELS");
+			if (string.IsNullOrEmpty(levels))
+			{
+				return;
+			}
 			// Names are joined by '+', e.g. "info+Error" becomes {"INFO","ERROR"}; upper-casing
 			// matches the upper-cased level names in WriteEntry.
 			this._loggedLevels = levels.ToUpper().Split('+').Distinct().ToArray();

@@ -1,0 +1,6 @@
+namespace SystemRequirementsTester
+{
+    public partial class App
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace SystemRequirementsTester
+{
+    public partial class CultureSelectorView
+    {
+        public CultureSelectorView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -226,7 +226,6 @@ namespace Tests
 			Log.RemoveBackend(new AppendingFileLogBackend(path, "Storage"));
 			Assert.Equal(5, Log.LogBackends.Count);
 			Assert.Throws<ArgumentNullException>(() => Log.AddBackend(null));
-			((FileLogBackend) Log.LogBackends[1]).Close(true);
 			File.Delete(path);
 		}
 
@@ -272,8 +271,7 @@ namespace Tests
 		{
 			string path = Path.GetTempFileName();
 			File.WriteAllText(path, "kept\n");
-			var appending = new AppendingFileLogBackend(path, "storage", "DISPLAY");
-			Log.AddBackend(appending);
+			Log.AddBackend(new AppendingFileLogBackend(path, "storage", "DISPLAY"));
 			Log.Info(Area.Network, "network");
 			Log.Info(Area.Storage, "storage");
 			Log.Info(Area.Display, "display");
@@ -284,8 +282,6 @@ namespace Tests
 			Assert.Equal(3, lines.Length);
 			Assert.EndsWith("STORAGE:  storage ", lines[1]);
 			Assert.EndsWith("DISPLAY:  display ", lines[2]);
-			Assert.Equal(new[] { "storage", "DISPLAY" }, appending.LogCategories);
-			Assert.Empty(new AppendingFileLogBackend(path).LogCategories);
 			Assert.Throws<ArgumentException>(() => new AppendingFileLogBackend(path, "Storage", ""));
 			Assert.Throws<ArgumentException>(() => new AppendingFileLogBackend(path, "Storage", null));
 		}

@@ -191,6 +191,7 @@ namespace Tests
 		[InlineData("+Storage;Display", "Storage,Display")]
 		[InlineData("-Storage", "Network,Display")]
 		[InlineData("-Storage;Display", "Display")]
+		[InlineData("-Storage;", "Network,Display")]
 		[InlineData("ALL;NONE", "")]
 		public void LogCategoriesVariableSelectsTheCategories(string setting, string logged)
 		{

@@ -324,7 +324,8 @@ namespace DRATAVIO.Logger
 			{
 				// E.g. "-NET;UI" ignores NET, allows UI and, as the later item, leaves
 				// _logAllCategories false, so only UI is logged.
-				string[] categories = settings.Split(';');
+				// Empty items, e.g. after a trailing semicolon, name no category and are skipped.
+				string[] categories = settings.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 				foreach (string category in categories)
 				{
 					string athand = category.ToUpper();
@@ -377,15 +378,19 @@ namespace DRATAVIO.Logger
 				return false;
 			}
 			string categoryString = category.ToString("G").ToUpper();
-			if (_logAllCategories)
+			// IgnoreCategory and UnignoreCategory change the ignore list under this lock.
+			lock (_ignoredCategories)
 			{
-				// The ignore list also applies when everything else is logged.
-				return _ignoredCategories.Count == 0 || !_ignoredCategories.Contains(categoryString);
-			}
-			else
-			{
-				return _allowedCategories.Contains(categoryString) && 
-					(_ignoredCategories.Count == 0 || !_ignoredCategories.Contains(categoryString));
+				if (_logAllCategories)
+				{
+					// The ignore list also applies when everything else is logged.
+					return _ignoredCategories.Count == 0 || !_ignoredCategories.Contains(categoryString);
+				}
+				else
+				{
+					return _allowedCategories.Contains(categoryString) && 
+						(_ignoredCategories.Count == 0 || !_ignoredCategories.Contains(categoryString));
+				}
 			}
 		}
 

@@ -123,11 +123,12 @@ namespace SystemRequirementsTester
                                          }
                                      }, _cancellationToken);
 
-            // OnlyOnFaulted: this runs only when the body threw. Normal completion and
-            // cancellation are handled inside the body itself.
+            // Runs once the body has ended, however it ended, so the buttons are asked again when
+            // the task is no longer Running; a body that threw is turned into a status message.
             _getDataTask.ContinueWith(t =>
                                        {
                                            IsInProgress = false;
+                                           RaiseCommandExecuteChanged();
 
                                            if (t.Exception != null)
                                            {
@@ -158,7 +159,7 @@ namespace SystemRequirementsTester
                                                                           return false;
                                                                       });
                                            }
-                                       }, TaskContinuationOptions.OnlyOnFaulted);
+                                       });
 
             return _getDataTask;
         }

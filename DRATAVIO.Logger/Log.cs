@@ -328,12 +328,12 @@ namespace DRATAVIO.Logger
 				string[] categories = settings.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 				foreach (string category in categories)
 				{
-					string athand = category.ToUpper();
-					if (athand.Equals("ALL"))
+					string categoryName = category.ToUpper();
+					if (categoryName.Equals("ALL"))
 					{
 						_logAllCategories = true;
 					}
-					else if (athand.Equals("NONE"))
+					else if (categoryName.Equals("NONE"))
 					{
 						_logNoCategories = true;
 					}
@@ -343,19 +343,19 @@ namespace DRATAVIO.Logger
 						// categories, unless a later plain item switches back.
 						if (category.StartsWith("-"))
 						{
-							athand = athand.Substring(1);
-							if (!_ignoredCategories.Contains(athand))
+							categoryName = categoryName.Substring(1);
+							if (!_ignoredCategories.Contains(categoryName))
 							{
-								_ignoredCategories.Add(athand);
+								_ignoredCategories.Add(categoryName);
 							}
 							_logAllCategories = true;
 						}
 						else
 						{
-							athand = athand.StartsWith("+") ? athand.Substring(1) : athand;
-							if (!_allowedCategories.Contains(athand))
+							categoryName = categoryName.StartsWith("+") ? categoryName.Substring(1) : categoryName;
+							if (!_allowedCategories.Contains(categoryName))
 							{
-								_allowedCategories.Add(athand);
+								_allowedCategories.Add(categoryName);
 							}
 							_logAllCategories = false;
 						}
